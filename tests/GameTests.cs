@@ -114,16 +114,8 @@ public class GameTests : Play {
 
 	[Fact]
 	public void ExampleGoesFromStartThroughAFinishToTheLevelMenu() {
-		TextWriter output = Console.Out;
-		StringWriter printed = new StringWriter ();
 		Console.SetIn (new StringReader ("click LMenu\nclick LBtn1\nmove R_Player 20 0\nclick FinishNext\nclick OpenPausePanel\nclick TurnLevelMenu\n"));
-		Console.SetOut (printed);
-		try {
-			Program.Main ();
-		} finally {
-			Console.SetOut (output);
-		}
-		string text = printed.ToString ();
+		string text = Printed (Program.Main);
 		Assert.Contains ("--- scene LEVEL ---", text);
 		Assert.Contains ("panels: P_Finish", text);
 		Assert.Contains ("current level 2, unlocked 1 2", text);

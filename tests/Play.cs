@@ -56,6 +56,18 @@ public abstract class Play : IDisposable {
 		Engine.Run (0.5f);
 	}
 
+	protected static string Printed(Action act) {
+		TextWriter output = Console.Out;
+		StringWriter printed = new StringWriter ();
+		Console.SetOut (printed);
+		try {
+			act ();
+		} finally {
+			Console.SetOut (output);
+		}
+		return printed.ToString ();
+	}
+
 	protected static void Click(string name) {
 		Assert.True (Engine.Click (Engine.Find (name).GetComponent<UnityEngine.UI.Button> ()), name);
 		Engine.Run (0.5f);
