@@ -69,6 +69,7 @@ public class GameTests : Play {
 		Engine.Run (1f);
 		Move ("R_Player", 20);
 		Assert.True (Engine.Find ("P_Finish").activeSelf);
+		Assert.False (Engine.Find ("Main Camera").GetComponent<AudioSource> ().isPlaying);
 
 		Load ("LEVEL");
 		Assert.True (Base.instance.levels [1]);

@@ -109,6 +109,9 @@ public class MenuTests : Play {
 		Assert.Equal (1f, Time.timeScale);
 		Engine.Run (0.6f);
 		Assert.Equal (0f, Time.timeScale);
+		float frozen = Time.time;
+		Engine.Run (0.5f);
+		Assert.Equal (frozen, Time.time);
 		Click ("ClosePausePanel");
 		Assert.Equal ("APauseClose", State ("P_Pause"));
 		Assert.Equal (1f, Time.timeScale);
