@@ -51,7 +51,6 @@ namespace UnityEngine {
 	public struct RaycastHit2D {
 		public Collider2D collider;
 		public float distance;
-		public Vector2 point;
 
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
@@ -111,7 +110,7 @@ namespace UnityEngine {
 				float near = 0, far = distance;
 				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Slab(origin.x, d.x, b.min.x, b.max.x, ref near, ref far)
 					&& Slab(origin.y, d.y, b.min.y, b.max.y, ref near, ref far) && (!best || near < best.distance)) {
-					best = new RaycastHit2D { collider = c, distance = near, point = origin + d * near };
+					best = new RaycastHit2D { collider = c, distance = near };
 				}
 			}
 			return best;
