@@ -41,7 +41,7 @@ public class B_RED : MonoBehaviour {
 			
 			// spawn and kill
 			GameObject clone;
-			clone = Instantiate (_InstObject, transform.position, Quaternion.identity) as GameObject;
+			clone = Instantiate (_InstObject, transform.position + fd, Quaternion.identity) as GameObject;
 			Destroy (gameObject);
 		}
 

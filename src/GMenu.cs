@@ -11,6 +11,7 @@ public class GMenu : MonoBehaviour {
 	// Pause
 	public GameObject P_Pause;
 	public Animator P_PauseAnim;
+	private bool isPauseOpen;
 
 	public Slider gSoundSlider;
 	public Slider gEffectSlider;
@@ -103,6 +104,7 @@ public class GMenu : MonoBehaviour {
 
 	public void ClosePausePanel() {
 		Time.timeScale = 1;
+		isPauseOpen = false;
 		StartCoroutine (ClosePauseIE ());
 	}
 
@@ -110,7 +112,9 @@ public class GMenu : MonoBehaviour {
 		AudioSource.PlayOneShot (menuClip, Base.instance.gEffect);
 		P_PauseAnim.Play ("APauseClose");
 		yield return new WaitForSeconds(1.0f);
-		P_Pause.SetActive (false);
+		if (!isPauseOpen) {
+			P_Pause.SetActive (false);
+		}
 	}
 
 	/// <summary>
@@ -119,18 +123,22 @@ public class GMenu : MonoBehaviour {
 	public void OpenPausePanel() {
 		int newLevel = Base.instance.currentLevel + 1;
 		pLevelNumber.text = "Level " + newLevel + " / 20";
+		isPauseOpen = true;
 		StartCoroutine (OpenPauseIE ());
 	}
 
 	/// <summary>
-	/// Time is frozen only after the one-second open animation, which needs scaled time to play.
+	/// Time is frozen only after the one-second open animation, which needs scaled time to play,
+	/// and only if the panel was not closed meanwhile.
 	/// </summary>
 	IEnumerator OpenPauseIE() {
 		AudioSource.PlayOneShot (menuClip, Base.instance.gEffect);
 		P_Pause.SetActive (true);
 		P_PauseAnim.Play ("APauseOpen");
 		yield return new WaitForSeconds(1.0f);
-		Time.timeScale = 0;
+		if (isPauseOpen) {
+			Time.timeScale = 0;
+		}
 	}
 
 	public void FinishReplay() {

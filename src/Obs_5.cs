@@ -9,6 +9,7 @@ public class Obs_5 : MonoBehaviour
 	public bool U_Bullet;
 
 	public GameObject _InstObject;
+	private bool isDestroying;
 
 	// Update is called once per frame
 	void Update ()
@@ -35,7 +36,8 @@ public class Obs_5 : MonoBehaviour
 
 	void OnTriggerEnter2D (Collider2D other)
 	{
-		if (other.tag == "R_Player" || other.tag == "B_Player"  || other.tag == "Ground") {
+		if ((other.tag == "R_Player" || other.tag == "B_Player"  || other.tag == "Ground") && !isDestroying) {
+			isDestroying = true;
 			StartCoroutine (DestroyObject ());
 		}
 	}

@@ -127,14 +127,6 @@ public class SM03 : MonoBehaviour
                     moveSpeed = 3;
                     myAnim.speed = 2;
                     myAnim.SetBool("B_Follow", true);
-                    if (GameObject.FindGameObjectWithTag("R_Player"))
-                    {
-                        _Player = GameObject.FindGameObjectWithTag("R_Player");
-                    }
-                    else if (GameObject.FindGameObjectWithTag("B_Player"))
-                    {
-                        _Player = GameObject.FindGameObjectWithTag("B_Player");
-                    }
                     transform.position = Vector3.MoveTowards(transform.position, _Player.transform.position, Time.deltaTime * 3);
                     // Y stays at the spawn height, so the chase is horizontal only.
                     transform.position = new Vector3(transform.position.x, firstPosition.y, 0);
@@ -227,6 +219,7 @@ public class SM03 : MonoBehaviour
             {
                 //가까우면 공격경계
                 isContact = true;
+                _Player = hit.collider.gameObject;
             }
             else
             {

@@ -136,17 +136,6 @@ public class SM04 : MonoBehaviour
                    
                     myAnim.speed = 2;
                     myAnim.SetBool("B_Follow", true);
-                    // R_Player is chosen whenever it exists, whichever player the ray actually
-                    // hit.
-                    if (GameObject.FindGameObjectWithTag("R_Player"))
-                    {
-                        _Player = GameObject.FindGameObjectWithTag("R_Player");
-                    }
-                    else if (GameObject.FindGameObjectWithTag("B_Player"))
-                    {
-                        _Player = GameObject.FindGameObjectWithTag("B_Player");
-                    }
-
                     //타겟 향해 이동 
                     transform.position = Vector3.MoveTowards(transform.position, _Player.transform.position, Time.deltaTime * 3);
                     // The height is pinned to the start height, so the chase stays horizontal.
@@ -254,6 +243,7 @@ public class SM04 : MonoBehaviour
             if (hit.collider.tag == "R_Player" || hit.collider.tag == "B_Player")
             {
                 isContact = true;
+                _Player = hit.collider.gameObject;
             }
             else
             {

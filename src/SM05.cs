@@ -161,15 +161,6 @@ public class SM05 : MonoBehaviour
 
                     myAnim.speed = 2;
                     myAnim.SetBool("B_Follow", true);
-                    // R_Player is chosen whenever it exists, whichever player the ray hit.
-                    if (GameObject.FindGameObjectWithTag("R_Player"))
-                    {
-                        _Player = GameObject.FindGameObjectWithTag("R_Player");
-                    }
-                    else if (GameObject.FindGameObjectWithTag("B_Player"))
-                    {
-                        _Player = GameObject.FindGameObjectWithTag("B_Player");
-                    }
                     transform.position = Vector3.MoveTowards(transform.position, _Player.transform.position, Time.deltaTime * 3);
                     // The height is pinned to the start height, so the chase stays horizontal.
                     transform.position = new Vector3(transform.position.x, firstPosition.y, 0);
@@ -243,6 +234,7 @@ public class SM05 : MonoBehaviour
     IEnumerator DAttackRate()
     {
         myAnim.SetBool("B_Attack_2", true);
+        float punchScale = transform.localScale.x;
         if (transform.localScale.x == 1)
         {
             _punch_R.SetActive(true);
@@ -257,12 +249,12 @@ public class SM05 : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         myAnim.SetBool("B_Attack_2", false);
-        if (transform.localScale.x == 1)
+        if (punchScale == 1)
         {
             _punch_R.SetActive(false);
 
         }
-        else if (transform.localScale.x == -1)
+        else if (punchScale == -1)
         {
             _punch_L.SetActive(false);
         }
@@ -322,6 +314,7 @@ public class SM05 : MonoBehaviour
             if (hit.collider.tag == "R_Player" || hit.collider.tag == "B_Player")
             {
                 isContactRay = true;
+                _Player = hit.collider.gameObject;
             }
             else
             {

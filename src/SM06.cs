@@ -145,19 +145,6 @@ public class SM06 : MonoBehaviour
                     myAnim.speed = 2;
                     myAnim.SetBool("B_Follow", true);
 
-                    // A red player is chased in preference to a blue one.
-                    if (GameObject.FindGameObjectWithTag("R_Player"))
-                    {
-                        _Player = GameObject.FindGameObjectWithTag("R_Player");
-                    }
-                    else
-                    {
-                        if (GameObject.FindGameObjectWithTag("B_Player"))
-                        {
-                            _Player = GameObject.FindGameObjectWithTag("B_Player");
-                        }
-                    }
-
                     // Chase moves at 3 units per second toward the player's full position. The
                     // next line then pins y to the spawn height and z to 0, so the enemy only ever
                     // moves horizontally.
@@ -215,6 +202,7 @@ public class SM06 : MonoBehaviour
     IEnumerator DAttackRate()
     {
         myAnim.SetBool("B_Attack_2", true);
+        float punchScale = transform.localScale.x;
 
         if (transform.localScale.x == 1)
         {
@@ -234,11 +222,11 @@ public class SM06 : MonoBehaviour
         myAnim.SetBool("B_Attack_2", false);
 
 
-        if (transform.localScale.x == 1)
+        if (punchScale == 1)
         {
             _punch_R.SetActive(false);
         }
-        else if (transform.localScale.x == -1)
+        else if (punchScale == -1)
         {
             _punch_L.SetActive(false);
         }
@@ -297,6 +285,7 @@ public class SM06 : MonoBehaviour
             if (hit.collider.tag == "R_Player" || hit.collider.tag == "B_Player")
             {
                 isContactRay = true;
+                _Player = hit.collider.gameObject;
             }
             else
             {

@@ -162,6 +162,50 @@ public class EnemyTests : Play {
 		Assert.Equal (5f, Engine.Find ("Ghost(Clone)").GetComponent<Rigidbody2D> ().velocity.y);
 	}
 
+	/// <summary>
+	/// With the red player behind and the blue one ahead in sight, the enemy chases the blue one.
+	/// </summary>
+	static void ChasesThePlayerItSees<T>() where T : MonoBehaviour, new() {
+		Load (typeof (T).Name, () => {
+			dynamic d = Enemy<T> (0, -20);
+			if (d is SM03 || d is SM04) {
+				d.hDistance = 10;
+			} else {
+				d.hDistance_F = 10;
+			}
+			Box ("B_Player", 8, 0, "B_Player").layer = 8;
+		});
+		Engine.Run (0.5f);
+		Assert.True (X () > 1f, typeof (T).Name);
+	}
+
+	[Fact]
+	public void EveryEnemyChasesThePlayerItSees() {
+		ChasesThePlayerItSees<SM03> ();
+		ChasesThePlayerItSees<SM04> ();
+		ChasesThePlayerItSees<SM05> ();
+		ChasesThePlayerItSees<SM06> ();
+	}
+
+	/// <summary>
+	/// The enemy chases, punches, and turns when the player leaves its sight; the punch still ends.
+	/// </summary>
+	static void TurnsMidPunchAndEndsIt<T>() where T : MonoBehaviour, new() {
+		Load (typeof (T).Name, () => ((dynamic)Enemy<T> (0, 3)).hDistance_F = 5);
+		for (int i = 0; i < 50 && !Shown ("PunchR"); i++) {
+			Engine.Frame ();
+		}
+		Assert.True (Shown ("PunchR"));
+		Move ("R_Player", 50);
+		Assert.False (Shown ("PunchR") || Shown ("PunchL"), typeof (T).Name);
+	}
+
+	[Fact]
+	public void PunchersEndThePunchAfterTurning() {
+		TurnsMidPunchAndEndsIt<SM05> ();
+		TurnsMidPunchAndEndsIt<SM06> ();
+	}
+
 	[Fact]
 	public void EveryEnemyIsStunnedByBlueAndFallsToTwoRedHits() {
 		StunThenTwoRedHits<SM03> ();

@@ -117,9 +117,19 @@ public class MenuTests : Play {
 		Assert.Equal (1f, Time.timeScale);
 		Engine.Run (0.6f);
 		Assert.False (Shown ("P_Pause"));
+		Click ("OpenPausePanel");
+		Click ("ClosePausePanel");
+		Engine.Run (1f);
+		Assert.Equal (1f, Time.timeScale);
+		Assert.False (Shown ("P_Pause"));
 
 		Click ("OpenPausePanel");
 		Engine.Run (1f);
+		Click ("ClosePausePanel");
+		Click ("OpenPausePanel");
+		Engine.Run (1f);
+		Assert.True (Shown ("P_Pause"));
+		Assert.Equal (0f, Time.timeScale);
 		Click ("PauseReplay");
 		Assert.False (Shown ("P_Pause"));
 		Assert.Equal ("GAME", Engine.SceneName);

@@ -173,10 +173,10 @@ public class ObstacleTests : Play {
 				Box ("Blue" + i, 10 * i).AddComponent<B_BLUE> ()._InstObject = splash;
 				Box ("Red" + i, 100 + 10 * i).AddComponent<B_RED> ()._InstObject = splash;
 				Box (targets [i], 10 * i, 0, targets [i], true);
-				Box (targets [i], 100 + 10 * i, 0, targets [i], true);
+				Box (targets [i], 100 + 10 * i, 0, targets [i], true).transform.localScale = new Vector3 (-1, 1, 1);
 			}
 		});
-		Assert.Equal (new[] { -0.5f, 10f, 100f, 110f }, Xs ("Splash(Clone)"));
+		Assert.Equal (new[] { -0.5f, 10f, 99f, 110f }, Xs ("Splash(Clone)"));
 		Assert.DoesNotContain (Engine.Objects, g => g.name.StartsWith ("Blue") || g.name.StartsWith ("Red"));
 	}
 }
